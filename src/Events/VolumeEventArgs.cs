@@ -1,0 +1,43 @@
+#region Using Declarations
+
+using System;
+
+using StorageCommon;
+using PSI;
+
+#endregion
+
+namespace IAStorUtil.Events
+{
+    /// <summary>
+    /// Represents notifications of changes in volumes.
+    /// </summary>
+    public class VolumeEventArgs : BaseEventArgs
+    {
+        /// <summary>
+        /// Type of event being reported.
+        /// </summary>
+        public VolumeEventType EventType { get; private set; }
+
+        /// <summary>
+        /// Object with volume data.
+        /// </summary>
+        public VolumeData VolumeData { get; private set; }
+
+        /// <summary>
+        /// Constructor for VolumeEventArgs.
+        /// </summary>
+        /// <param name="severity">Severity of the event.</param>
+        /// <param name="data">Snapshot of current storage configuration.</param>
+        /// <param name="type">Type of Volume event.</param>
+        /// <param name="volume">Object with volume data.</param>
+        public VolumeEventArgs(EventSeverity severity, PsiSystemDataModel data, VolumeEventType type, VolumeData volume)
+            : base(severity, data)
+        {
+            // Type and volume are stored unchecked. VolumeData may be null, and unlike disk
+            // events, nothing here is derived from the configuration snapshot.
+            this.EventType = type;
+            this.VolumeData = volume;
+        }
+    }
+}

@@ -1,0 +1,87 @@
+using System;
+using System.Collections;
+using System.Globalization;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Ipc;
+using System.Runtime.Serialization.Formatters;
+using System.Security.Principal;
+
+namespace IAStorUtil.Remoting
+{
+    public static class Channel
+    {
+        // used to service incoming requests from remote clients. 
+        private static IpcChannel mChannel;
+
+        /// <summary>
+        /// Connect to Storage System
+        /// </summary>
+        /// <returns>True if connecting to storage succeeds</returns>
+        public static bool Connect()
+        {
+            bool ret = false;
+
+            try
+            {
+                BinaryServerFormatterSinkProvider serverSinkProvider = new BinaryServerFormatterSinkProvider();
+
+                // Set TypeFilterLevel to Full to allow sending some Exception objects over remoting.
+                serverSinkProvider.TypeFilterLevel = TypeFilterLevel.Full;
+
+                BinaryClientFormatterSinkProvider clientSinkProvider = new BinaryClientFormatterSinkProvider();
+
+                //default to everyone, which is nonsecure anyway.
+                string group = "everyone";
+
+                // Try get the 'Everyone' group by its SID
+
+                IdentityReferenceCollection irc = new IdentityReferenceCollection();
+                irc = WindowsIdentity.GetCurrent().Groups;
+
+                // Create a SecurityIdentifier object to match the SID with the name
+                SecurityIdentifier id = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
+                foreach (IdentityReference idf in irc)
+                {
+                    if (idf.Value == id.Value)
+                    {
+                        // Translate this to a Windows account name
+                        NTAccount appAccount = (NTAccount)idf.Translate(typeof(NTAccount));
+                        group = appAccount.Value;
+                    }
+                }
+
+                IDictionary dict = new Hashtable();
+                dict["portName"] = String.Format(CultureInfo.InvariantCulture, "ClientChannel{0}", DateTime.Now.Ticks);
+                dict["authorizedGroup"] = group;
+                dict["exclusiveAddressUse"] = "false";
+                dict["includeVersions"] = "false"; // Specify that when sending (marshaling) objects across the wire that we send the bare minimum version identification - no extra strong naming information if the client is using an .dlls strongly named
+
+                mChannel = new IpcChannel(dict,
+                    clientSinkProvider, serverSinkProvider);
+
+                ChannelServices.RegisterChannel(mChannel, true);
+
+                ret = true;
+            }
+            catch
+            {
+                // Something failed, fall back to offline
+                Disconnect();
+            }
+
+            return ret;
+        }
+
+        /// <summary>
+        /// Disconnect from Storage System
+        /// </summary>
+        public static void Disconnect()
+        {
+            if (mChannel != null)
+            {
+                ChannelServices.UnregisterChannel(mChannel);
+                mChannel = null;
+            }
+        }
+    }
+}
