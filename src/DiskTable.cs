@@ -619,7 +619,7 @@ namespace IAStorUtil
             if (mTotalMb != updatedTable.TotalMB)
             {
                 mTotalMb = updatedTable.TotalMB;
-                OnPropertyChanged("TotalMb");
+                OnPropertyChanged("TotalMB");
             }
             if (mWriteCacheEnabled != updatedTable.WriteCacheEnabled)
             {

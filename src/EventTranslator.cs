@@ -354,7 +354,7 @@ namespace IAStorUtil
             foreach (VolumeTable val in data.Volumes)
             {
                 // A volume in both snapshots is compared only when its State changed; a new volume
-                // always raises VolumeDetected plus any start or problem events for its state.
+                // always raises VolumeAdded plus any start or problem events for its state.
                 VolumeTable oldVolume = mData.GetVolumeById(val.Id);
                 if (oldVolume != null)
                 {
@@ -372,7 +372,7 @@ namespace IAStorUtil
                 }
                 else
                 {
-                    list.Add(new VolumeEventArgs(EventSeverity.Info, data, VolumeEventType.VolumeDetected, val));
+                    list.Add(new VolumeEventArgs(EventSeverity.Info, data, VolumeEventType.VolumeAdded, val));
                     list.AddRange(addVolumeEventArgs(data, val));
                 }
             }
@@ -381,12 +381,12 @@ namespace IAStorUtil
             // find the ones that were removed
             foreach (VolumeTable val in mData.Volumes)
             {
-                // Unlike disks, every removed volume raises VolumeNotPresent whatever its old
+                // Unlike disks, every removed volume raises VolumeDeleted whatever its old
                 // state was.
                 if (!data.ContainsVolume(val.Id))
                 {
                     // old volume was not found in the new data and it was previously present
-                    list.Add(new VolumeEventArgs(EventSeverity.Info, data, VolumeEventType.VolumeNotPresent, val));
+                    list.Add(new VolumeEventArgs(EventSeverity.Info, data, VolumeEventType.VolumeDeleted, val));
                 }
             }
 
@@ -482,12 +482,12 @@ namespace IAStorUtil
         private static List<VolumeEventArgs> addVolumeEventArgs
             (SystemData data, VolumeTable newVolume, VolumeState oldState, StorageStatus newStatus)
         {
-            // Completion is inferred from the old state plus an OK status, for example going from
-            // Rebuilding to a state whose Status is OK gives VolumeRebuildComplete. A non-OK
-            // status gives no completion event.
+            // Completion is inferred from the old state plus a Normal status, for example going
+            // from Rebuilding to a state whose Status is Normal gives VolumeRebuildComplete. Any
+            // other status gives no completion event.
             List<VolumeEventArgs> eventList = addVolumeEventArgs(data, newVolume);
             #region add complete event
-            if (newStatus == StorageStatus.OK)
+            if (newStatus == StorageStatus.Normal)
             {
                 if (oldState == VolumeState.Rebuilding)
                 {

@@ -84,6 +84,17 @@ namespace IAStorUtil.Events
         SafeToPerformance = 2,
         OffToPerformance = 3,
         PerformanceToOff = 4,
-        PerformanceToSafe = 5
+        PerformanceToSafe = 5,
+        /// <summary>
+        /// The mode a cache is now in or moving to, and its health, as EventTranslator raises
+        /// them.
+        /// </summary>
+        NvcOff = 6,
+        NvcEnhanced = 7,
+        NvcMaximized = 8,
+        NvcMaximizeToOff = 9,
+        NvcMaximizeToEnhanced = 10,
+        NvcFailing = 11,
+        NvcFailed = 12
     }
 }

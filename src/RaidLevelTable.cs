@@ -360,17 +360,13 @@ namespace IAStorUtil
             if (Object.Equals(this.mMigrationsSupported, updatedTable.MigrationsSupported) == false)
             {
                 this.mMigrationsSupported = updatedTable.MigrationsSupported;
-                // The event name differs from the property name MigrationsSupported, so bindings
-                // listening for that property name are not told of this change.
-                OnPropertyChanged("MigrSupported");
+                OnPropertyChanged("MigrationsSupported");
             }
 
             if (Object.Equals(this.mMigrationsDiskAdd, updatedTable.MigrationsDiskAdd) == false)
             {
                 this.mMigrationsDiskAdd = updatedTable.MigrationsDiskAdd;
-                // The event name differs from the property name MigrationsDiskAdd, so bindings
-                // keyed on that name miss this change.
-                OnPropertyChanged("MigrDiskAdd");
+                OnPropertyChanged("MigrationsDiskAdd");
             }
 
             if (Object.Equals(this.mDiskCountsSupported, updatedTable.DiskCountsSupported) == false)

@@ -596,13 +596,13 @@ namespace IAStorUtil
             if (updatedObject.ServiceVersion != mServiceVersion)
             {
                mServiceVersion = updatedObject.ServiceVersion;
-                 OnPropertyChanged("serviceVersion");
+                 OnPropertyChanged("ServiceVersion");
             }
 
             if (updatedObject.EmailNotificationSupport != mEmailNotificationSupport)
             {
                 mEmailNotificationSupport = updatedObject.EmailNotificationSupport;
-                OnPropertyChanged("emailNotificationSupport");
+                OnPropertyChanged("EmailNotificationSupport");
             }
 
             if (updatedObject.mActivateLedSupport != mActivateLedSupport)
@@ -614,13 +614,13 @@ namespace IAStorUtil
             if (updatedObject.EncryptionSupport != mEncryptionSupport)
             {
                 mEncryptionSupport = updatedObject.EncryptionSupport;
-                OnPropertyChanged("encryptionSupport");
+                OnPropertyChanged("EncryptionSupport");
             }
 
             if (mPerformanceModeSupport != updatedObject.PerformanceModeSupport)
             {
                 mPerformanceModeSupport = updatedObject.PerformanceModeSupport;
-                OnPropertyChanged("performanceModeSupport");
+                OnPropertyChanged("PerformanceModeSupport");
             }
 
             UpdateControllers(updatedObject);

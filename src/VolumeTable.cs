@@ -26,7 +26,7 @@ namespace IAStorUtil
         private uint mTotalSize;
         private VolumeState mVolumeState;
         private RawVolumeState mRawVolumeState;
-        private IAStorCommon.StripSize mStripSize;
+        private StripSize mStripSize;
         private VolumeCacheState mCacheState;
         private bool mSystemVolume;
         private bool mBusy;
@@ -262,7 +262,7 @@ namespace IAStorUtil
         /// <summary>
         /// Gets or sets the strip size of the volume.
         /// </summary>
-        public IAStorCommon.StripSize StripSize
+        public StripSize StripSize
         {
             get
             {

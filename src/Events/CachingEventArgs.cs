@@ -4,8 +4,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 
 using StorageCommon;
-using PSI;
-using PSIClient;
 
 #endregion
 
@@ -24,7 +22,7 @@ namespace IAStorUtil.Events
         /// <summary>
         /// Object with cache volume data
         /// </summary>
-        public NvcData NvcData { get; private set; }
+        public NVCacheTable NvcData { get; private set; }
 
 
         /// <summary>
@@ -34,7 +32,7 @@ namespace IAStorUtil.Events
         /// <param name="data">Snapshot of current storage configuration.</param>
         /// <param name="type">Type of Caching event.</param>
         /// <param name="nvc">Object with cache volume data</param>
-        public CachingEventArgs(EventSeverity severity, PsiSystemDataModel data, NvcEventType type, NvcData nvc)
+        public CachingEventArgs(EventSeverity severity, SystemData data, NvcEventType type, NVCacheTable nvc)
             : base(severity, data)
         {
             // Event type and cache volume data are stored unchecked, so NvcData may be null for

@@ -2,8 +2,6 @@
 
 using System.Collections.ObjectModel;
 
-using PSI;
-
 #endregion
 
 namespace IAStorUtil.Events
@@ -24,20 +22,27 @@ namespace IAStorUtil.Events
         public ReadOnlyCollection<VolumeEventArgs> VolumeEvents { get; private set; }
 
         /// <summary>
+        /// Get the NVC event(s).
+        /// </summary>
+        public ReadOnlyCollection<NvcEventArgs> NvcEvents { get; private set; }
+
+        /// <summary>
         /// Constructor for ComprehensiveEventArgs.
         /// </summary>
         /// <param name="severity">Severity of the event.</param>
         /// <param name="data">Snapshot of current storage configuration.</param>
         /// <param name="diskEvents">Disk event(s).</param>
         /// <param name="volumeEvents">Volume event(s).</param>
-        public ComprehensiveEventArgs(EventSeverity severity, PsiSystemDataModel data, ReadOnlyCollection<DiskEventArgs> diskEvents, ReadOnlyCollection<VolumeEventArgs> volumeEvents)
+        /// <param name="nvcEvents">NVC event(s).</param>
+        public ComprehensiveEventArgs(EventSeverity severity, SystemData data, ReadOnlyCollection<DiskEventArgs> diskEvents, ReadOnlyCollection<VolumeEventArgs> volumeEvents, ReadOnlyCollection<NvcEventArgs> nvcEvents)
             : base(severity, data)
         {
-            // Both collections are stored as given and may be null or empty. Callers reading disk
-            // and volume events together should handle either case, since nothing here checks
+            // The collections are stored as given and may be null or empty. Callers reading disk,
+            // volume and NVC events together should handle either case, since nothing here checks
             // them.
             this.DiskEvents = diskEvents;
             this.VolumeEvents = volumeEvents;
+            this.NvcEvents = nvcEvents;
         }
     }
 }

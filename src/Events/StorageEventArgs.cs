@@ -3,8 +3,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 
-using PSI;
-
 #endregion
 
 namespace IAStorUtil.Events
@@ -17,15 +15,15 @@ namespace IAStorUtil.Events
     public class StorageEventArgs : System.EventArgs
     {
         /// <summary>
-        /// Get the Psi data.
+        /// Get the system data.
         /// </summary>
-        public PsiSystemDataModel Data { get; private set; }
+        public SystemData Data { get; private set; }
 
         /// <summary>
         /// Creates a new StorageEventArgs object.
         /// </summary>
-        /// <param name="data">Psi Data.</param>
-        public StorageEventArgs(PsiSystemDataModel data) 
+        /// <param name="data">System data.</param>
+        public StorageEventArgs(SystemData data) 
         { 
             // The snapshot reference is kept as passed, so later changes to that object are
             // visible through Data. Null is accepted and stored without a check.

@@ -3,7 +3,6 @@
 using System;
 
 using StorageCommon;
-using PSI;
 
 #endregion
 
@@ -22,7 +21,7 @@ namespace IAStorUtil.Events
         /// <summary>
         /// Object with volume data.
         /// </summary>
-        public VolumeData VolumeData { get; private set; }
+        public VolumeTable VolumeData { get; private set; }
 
         /// <summary>
         /// Constructor for VolumeEventArgs.
@@ -31,7 +30,7 @@ namespace IAStorUtil.Events
         /// <param name="data">Snapshot of current storage configuration.</param>
         /// <param name="type">Type of Volume event.</param>
         /// <param name="volume">Object with volume data.</param>
-        public VolumeEventArgs(EventSeverity severity, PsiSystemDataModel data, VolumeEventType type, VolumeData volume)
+        public VolumeEventArgs(EventSeverity severity, SystemData data, VolumeEventType type, VolumeTable volume)
             : base(severity, data)
         {
             // Type and volume are stored unchecked. VolumeData may be null, and unlike disk

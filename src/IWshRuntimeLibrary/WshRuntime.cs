@@ -29,7 +29,7 @@ namespace IWshRuntimeLibrary
     /// member order must follow the COM layout.
     /// </summary>
     [Guid("F935DC23-1CF0-11D0-ADB9-00C04FD58A0B"), DefaultMember("FullName"), CompilerGenerated, TypeIdentifier]
-    [ComInterfaceType(ComInterfaceType.InterfaceIsDual)]
+    [InterfaceType(ComInterfaceType.InterfaceIsDual)]
     [ComImport]
     public interface IWshShortcut
     {

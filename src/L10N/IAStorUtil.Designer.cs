@@ -659,6 +659,18 @@ namespace IAStorUtil.L10N {
             }
         }
 
+        public static string UT_10_5_10 {
+            get {
+                return ResourceManager.GetString("UT_10_5_10", resourceCulture);
+            }
+        }
+        
+        public static string UT_10_5_11 {
+            get {
+                return ResourceManager.GetString("UT_10_5_11", resourceCulture);
+            }
+        }
+        
         public static string UT_10_5_12 {
             get {
                 return ResourceManager.GetString("UT_10_5_12", resourceCulture);

@@ -1,8 +1,6 @@
 using System.Linq;
 using System.Windows.Forms;
 
-using IAStorCommon.StorMgmt.Action;
-
 namespace IAStorUtil.StorageAction
 {
     /// <summary>
