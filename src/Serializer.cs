@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Security.AccessControl;
 using System.Xml.Serialization;
@@ -16,7 +17,14 @@ namespace IAStorUtil
 			{
 				var accessControl = new FileSecurity();
 
-				file.SetAccessControl(accessControl);
+				try
+				{
+					file.SetAccessControl(accessControl);
+				}
+				catch (PlatformNotSupportedException)
+				{
+					// No file access control on this platform (Mono): the file is written without it.
+				}
 
 				using (var textWriter = new StreamWriter(file))
 				{

@@ -131,13 +131,12 @@ namespace IAStorUtil.Preferences
         }
 
         /// <summary>
-        /// Returns the folder rather than the file, so callers add "Schedule.xml". On a caught
-        /// error it returns "Schedule.xml" itself, and the combined path becomes
-        /// "Schedule.xml\Schedule.xml".
+        /// Returns the folder rather than the file, so callers add "Schedule.xml". Without the
+        /// common folder, or on a caught error, it returns the working directory (an empty path).
         /// </summary>
         public string GetFilePath()
         {
-            string FilePath = "Schedule.xml";
+            string FilePath = string.Empty;
             try
             {
                 Assembly assembly = Assembly.GetExecutingAssembly();

@@ -36,18 +36,25 @@ namespace IAStorUtil.Remoting
                 // Try get the 'Everyone' group by its SID
 
                 IdentityReferenceCollection irc = new IdentityReferenceCollection();
-                irc = WindowsIdentity.GetCurrent().Groups;
-
-                // Create a SecurityIdentifier object to match the SID with the name
-                SecurityIdentifier id = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
-                foreach (IdentityReference idf in irc)
+                try
                 {
-                    if (idf.Value == id.Value)
+                    irc = WindowsIdentity.GetCurrent().Groups;
+
+                    // Create a SecurityIdentifier object to match the SID with the name
+                    SecurityIdentifier id = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
+                    foreach (IdentityReference idf in irc)
                     {
-                        // Translate this to a Windows account name
-                        NTAccount appAccount = (NTAccount)idf.Translate(typeof(NTAccount));
-                        group = appAccount.Value;
+                        if (idf.Value == id.Value)
+                        {
+                            // Translate this to a Windows account name
+                            NTAccount appAccount = (NTAccount)idf.Translate(typeof(NTAccount));
+                            group = appAccount.Value;
+                        }
                     }
+                }
+                catch (NotImplementedException)
+                {
+                    // This platform can't list the groups (Mono): keep the "everyone" default.
                 }
 
                 IDictionary dict = new Hashtable();
@@ -59,7 +66,8 @@ namespace IAStorUtil.Remoting
                 mChannel = new IpcChannel(dict,
                     clientSinkProvider, serverSinkProvider);
 
-                ChannelServices.RegisterChannel(mChannel, true);
+                // Security is asked only of a channel that can give it (Mono's IpcChannel can't).
+                ChannelServices.RegisterChannel(mChannel, mChannel is ISecurableChannel);
 
                 ret = true;
             }
