@@ -66,8 +66,9 @@ namespace IAStorUtil.Remoting
                 mChannel = new IpcChannel(dict,
                     clientSinkProvider, serverSinkProvider);
 
-                // Security is asked only of a channel that can give it (Mono's IpcChannel can't).
-                ChannelServices.RegisterChannel(mChannel, mChannel is ISecurableChannel);
+                // Security is asked only of a channel that can give it (Mono's IpcChannel can't);
+                // the runtime type is asked, since the reference assemblies say every IpcChannel can.
+                ChannelServices.RegisterChannel(mChannel, typeof(ISecurableChannel).IsAssignableFrom(mChannel.GetType()));
 
                 ret = true;
             }
