@@ -1,5 +1,7 @@
 // Stand-in for the help viewer, a program this machine lacks: it shows nothing, records the
-// location it was given in IAStorHelp.log in its working directory, and stays up until closed.
+// location it was given, after its process id, in IAStorHelp.log in its working directory, and
+// stays up until closed.
+using System.Diagnostics;
 using System.IO;
 using System.Threading;
 
@@ -9,7 +11,7 @@ namespace HelpViewer
     {
         public static void Main(string[] args)
         {
-            File.AppendAllText("IAStorHelp.log", (args.Length > 0 ? args[0] : string.Empty) + "\n");
+            File.AppendAllText("IAStorHelp.log", Process.GetCurrentProcess().Id + " " + (args.Length > 0 ? args[0] : string.Empty) + "\n");
             Thread.Sleep(Timeout.Infinite);
         }
     }
