@@ -15,7 +15,6 @@ namespace IAStorUtil.Tests
     /// Jobs that reach hosts this machine lacks, through the stand-ins in stubs/. The debug log
     /// goes to the console (App.config), which these tests read.
     /// </summary>
-    [Collection("Console")]
     public class StandInTests
     {
         public StandInTests()
