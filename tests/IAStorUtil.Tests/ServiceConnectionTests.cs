@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Xml.Serialization;
 using IAStorUtil.Events;
 using IAStorUtil.Preferences;
@@ -56,7 +57,7 @@ namespace IAStorUtil.Tests
         public void DataModelIsReadAndConnectionChangesAreReported()
         {
             SystemData data = ServiceConnection.DataModel;
-            Assert.Equal(new uint[] { 20, 21 }, new[] { data.Disks[0].Id, data.Disks[1].Id });
+            Assert.Equal(new uint[] { 20, 21 }, data.Disks.Select(d => d.Id));
             Assert.Equal("Volume_40", Assert.Single(data.Volumes).VolumeName);
             Assert.True(ServiceConnection.Ping());
             Assert.Equal(new[] { true }, mConnections);
