@@ -25,8 +25,9 @@ namespace IAStorUtil.Remoting
             {
                 BinaryServerFormatterSinkProvider serverSinkProvider = new BinaryServerFormatterSinkProvider();
 
-                // Set TypeFilterLevel to Full to allow sending some Exception objects over remoting.
-                serverSinkProvider.TypeFilterLevel = TypeFilterLevel.Full;
+                // Low lets the service's callbacks through but no object graph that another local
+                // process could send to run code while it is deserialized.
+                serverSinkProvider.TypeFilterLevel = TypeFilterLevel.Low;
 
                 BinaryClientFormatterSinkProvider clientSinkProvider = new BinaryClientFormatterSinkProvider();
 
@@ -88,7 +89,11 @@ namespace IAStorUtil.Remoting
         {
             if (mChannel != null)
             {
-                ChannelServices.UnregisterChannel(mChannel);
+                // A channel that failed to register is only stopped from listening.
+                if (Array.IndexOf(ChannelServices.RegisteredChannels, mChannel) >= 0)
+                    ChannelServices.UnregisterChannel(mChannel);
+                else
+                    mChannel.StopListening(null);
                 mChannel = null;
             }
         }
