@@ -37,7 +37,9 @@ namespace IAStorUtil
             catch (Exception)
             {
                 // Any failure, such as a missing executable, raises ErrorOccured with a null
-                // sender and returns false instead of throwing.
+                // sender and returns false instead of throwing. A process that never started is
+                // not kept, so a later call does not fail on it.
+                helpProcess = null;
                 ErrorOccured?.Invoke(null, EventArgs.Empty);
                 return false;
             }
@@ -47,11 +49,12 @@ namespace IAStorUtil
 
         public static void CloseRunningInstance()
         {
-            if ((helpProcess != null) && (!helpProcess.HasExited) && (helpProcess.CloseMainWindow()))
+            if ((helpProcess != null) && (helpProcess.HasExited || helpProcess.CloseMainWindow()))
             {
-                // Close only releases this Process object. The viewer exits through its own window
-                // closing.
+                // Close only releases this Process object, also one whose viewer the user closed.
+                // The viewer exits through its own window closing.
                 helpProcess.Close();
+                helpProcess = null;
             }
         }
     }

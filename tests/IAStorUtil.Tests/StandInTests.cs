@@ -131,6 +131,8 @@ namespace IAStorUtil.Tests
             Assert.True(Exited(viewers[0]));
             HelpMediator.CloseRunningInstance();
             Assert.True(Exited(viewers[2]));
+            // Help opens again after it was closed.
+            Assert.True(HelpMediator.Launch("third"));
 
             string viewer = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "IAStorHelp.exe");
             File.Move(viewer, viewer + ".away");
@@ -147,6 +149,12 @@ namespace IAStorUtil.Tests
             {
                 File.Move(viewer + ".away", viewer);
             }
+
+            // Nor after a launch that failed.
+            Assert.True(HelpMediator.Launch("fourth"));
+            string fourth = WaitForText("IAStorHelp.log", "fourth").Split('\n').Single(line => line.EndsWith(" fourth"));
+            HelpMediator.CloseRunningInstance();
+            Assert.True(Exited(fourth.Split(' ')[0]));
         }
 
         [Fact]
