@@ -40,8 +40,8 @@ namespace IAStorUtil.Preferences
         #endregion
 
         /// <summary>
-        /// Returns false only when serializing throws an IOException; a null argument returns true
-        /// and leaves the cache untouched.
+        /// Returns false only when serializing throws an IOException or access is denied; a null
+        /// argument returns true and leaves the cache untouched.
         /// </summary>
         public static bool Write(SystemPreferences preferences)
         {
@@ -61,6 +61,10 @@ namespace IAStorUtil.Preferences
             {
                 success = false;
             }
+            catch (UnauthorizedAccessException)
+            {
+                success = false;
+            }
 
             // The cache is replaced only after a successful write, so a failed save keeps the
             // earlier values in memory.
@@ -72,7 +76,7 @@ namespace IAStorUtil.Preferences
 
         /// <summary>
         /// Loads preferences from disk, falling back to defaults and rewriting the file when it is
-        /// missing, locked or not valid XML.
+        /// missing or not valid XML. A locked file keeps the values read before.
         /// </summary>
         public static SystemPreferences Create()
         {
@@ -97,12 +101,16 @@ namespace IAStorUtil.Preferences
                         _preferences.IntegrityCheck();
                 }
             }
-            catch (IOException)
+            catch (FileNotFoundException)
             {
-                // A missing or locked file resets the cached object and writes it back, so the
-                // next read finds a file.
+                // A missing file resets the cached object and writes it back, so the next read
+                // finds a file.
                 _preferences.SetDefaults();
                 Write(_preferences);
+            }
+            catch (IOException)
+            {
+                // A file locked by another writer is neither reset nor overwritten.
             }
             catch (InvalidOperationException)
             {

@@ -65,6 +65,11 @@ namespace IAStorUtil.Tests
             Assert.Equal(587, read.Port);
             Assert.True(read.ShowWarning);
             Assert.False(read.ShowError);
+
+            // While another writer holds the file, the saved values are kept, in memory and on disk.
+            using (new FileStream("SystemPreferences.xml", FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                Assert.Equal("mail.example", SystemSettings.SystemPreferences.EmailSettings.SmtpHost);
+            Assert.Equal("mail.example", SystemSettings.SystemPreferences.EmailSettings.SmtpHost);
         }
 
         [Fact]
