@@ -226,7 +226,7 @@ namespace StorageCommon
     public enum RaidLevelDomain
     {
         RaidUnknown,
-        Raid6
+        Raid1
     }
 
     /// <summary>

@@ -292,14 +292,14 @@ namespace IAStorUtil.StorageAction
     public sealed class VolumeIrrtCreate : BaseAction
     {
         /// <summary>
-        /// Unlike VolumeCreate, this action starts with RaidLevel set to Raid6 and Size set to 0,
-        /// which the Size doc defines as maximum size. A caller that sets neither sends a
-        /// maximum-size Raid6 request.
+        /// Unlike VolumeCreate, this action starts with RaidLevel set to Raid1, the mirror a
+        /// recovery volume is, and Size set to 0, which the Size doc defines as maximum size. A
+        /// caller that sets neither sends a maximum-size Raid1 request.
         /// </summary>
         public VolumeIrrtCreate()
         {
             NonSourceDisks = new System.Collections.ObjectModel.Collection<uint>();
-            RaidLevel = StorageCommon.RaidLevelDomain.Raid6;
+            RaidLevel = StorageCommon.RaidLevelDomain.Raid1;
             Size = 0;
         }
 

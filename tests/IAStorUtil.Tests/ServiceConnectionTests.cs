@@ -100,6 +100,11 @@ namespace IAStorUtil.Tests
                 action = new VolumeDelete(99);
                 Assert.False(ServiceConnection.ApplyAction(ref action));
                 Assert.Equal(SdiError.InvalidDeviceHandle, action.Error);
+
+                // A recovery volume is a mirror unless the caller says otherwise.
+                action = new VolumeIrrtCreate();
+                ServiceConnection.ApplyAction(ref action);
+                Assert.Equal(StorageCommon.RaidLevelDomain.Raid1, ((VolumeIrrtCreate)action).RaidLevel);
             }
             finally
             {
