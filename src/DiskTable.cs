@@ -671,6 +671,16 @@ namespace IAStorUtil
                 mLogSectorSize = updatedTable.LogSectorSize;
                 OnPropertyChanged("LogSectorSize");
             }
+            if (mEncryptState != updatedTable.EncryptState)
+            {
+                mEncryptState = updatedTable.EncryptState;
+                OnPropertyChanged("EncryptState");
+            }
+            if (mEncryptStateChanging != updatedTable.EncryptStateChanging)
+            {
+                mEncryptStateChanging = updatedTable.EncryptStateChanging;
+                OnPropertyChanged("EncryptStateChanging");
+            }
             if (mLockSecuritySettings != updatedTable.LockSecuritySettings)
             {
                 mLockSecuritySettings = updatedTable.LockSecuritySettings;

@@ -120,6 +120,7 @@ namespace IAStorUtil.Tests
             updated.EncryptionSupport = true;
             updated.PerformanceModeSupport = true;
             updated.Disks[0].TotalMB = 953869;
+            updated.Disks[0].EncryptStateChanging = true;
             updated.Disks.RemoveAt(1);
             updated.Disks.Add(TestData.Disk(22, 11, DiskState.Failed, DiskUsage.PassThru));
             updated.Volumes.Clear();
@@ -128,10 +129,11 @@ namespace IAStorUtil.Tests
             Assert.Equal(new uint[] { 20, 22 }, data.Disks.Select(d => d.Id));
             Assert.Same(kept, data.Disks[0]);
             Assert.Equal(953869u, kept.TotalMB);
+            Assert.True(kept.EncryptStateChanging);
             Assert.Empty(data.Volumes);
             Assert.Equal("2.0", data.ServiceVersion);
             foreach (string name in new[] { "ServiceVersion", "EmailNotificationSupport", "EncryptionSupport",
-                "PerformanceModeSupport", "TotalMB", "MigrationsSupported", "MigrationsDiskAdd", "Status", "UpdateComplete" })
+                "PerformanceModeSupport", "TotalMB", "EncryptStateChanging", "MigrationsSupported", "MigrationsDiskAdd", "Status", "UpdateComplete" })
                 Assert.Contains(name, notices);
         }
 
