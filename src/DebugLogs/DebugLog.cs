@@ -22,8 +22,8 @@ namespace IAStorUtil.DebugLogs
     public static class DebugLog
     {
         /// <summary>
-        /// Created only when Init selects the event log; stays null for every other log type, so
-        /// LogEvent checks it before writing.
+        /// Created only when Init selects the event log and its source can be checked; stays null
+        /// otherwise, so LogEvent checks it before writing.
         /// </summary>
         private static EventLog mEventLog = null;
         /// <summary>
@@ -146,8 +146,7 @@ namespace IAStorUtil.DebugLogs
             try
             {
                 // Checking or creating a source can throw SecurityException without sufficient
-                // rights; the source and log are still assigned below, so a later write may still
-                // fail.
+                // rights; the event log is then dropped, so later writes do nothing.
                 if (!EventLog.SourceExists(EVENTSOURCE))
                 {
                     EventLog.CreateEventSource(EVENTSOURCE, EVENTLOG);
@@ -156,6 +155,8 @@ namespace IAStorUtil.DebugLogs
             catch (System.Security.SecurityException)
             {
                 LogEvent("Security Exception");
+                mEventLog = null;
+                return true;
             }
             mEventLog.Source = EVENTSOURCE;
             mEventLog.Log = EVENTLOG;
