@@ -14,6 +14,10 @@ namespace IWshRuntimeLibrary
     [ComImport]
     public interface IWshShell
     {
+        // Reserves the four vtable slots before CreateShortcut (SpecialFolders, Environment, Run
+        // and Popup), so that the call lands on its own slot.
+        void _VtblGap1_4();
+
         /// <summary>
         /// Dispatch id 0x3ea identifies CreateShortcut on the COM side; the returned object is an
         /// IDispatch wrapper that callers cast to IWshShortcut.
@@ -44,6 +48,10 @@ namespace IWshRuntimeLibrary
             [DispId(0)]
             get;
         }
+
+        // Reserves the nine vtable slots between FullName and TargetPath (Arguments, Description,
+        // Hotkey and IconLocation get and put, RelativePath put).
+        void _VtblGap1_9();
 
         /// <summary>
         /// Getter and setter share dispatch id 0x3ed because they are the two halves of one COM
