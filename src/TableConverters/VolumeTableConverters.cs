@@ -36,8 +36,8 @@ namespace IAStorUtil.TableConverters
 
             // The volume only carries a RAID type id, so the level comes from the model's RAID
             // type record. Raid0 and Raid0n both show as RAID-0, and any level not listed here,
-            // including unknown ones, falls to N/A.
-            switch (sysData.GetRaidType(vt.RaidType).RaidLevel)
+            // including unknown ones and a RAID type the model returns as null, falls to N/A.
+            switch (sysData.GetRaidType(vt.RaidType)?.RaidLevel)
             {
                 case RaidLevelDomain.Raid0:
                 case RaidLevelDomain.Raid0n:
@@ -255,10 +255,10 @@ namespace IAStorUtil.TableConverters
                 // percentage.
                 case VolumeStateDomain.Recovery_MigrationDriverZero:
                 case VolumeStateDomain.Recovery_BgDriverZero:
-                    return string.Format(System.Globalization.CultureInfo.CurrentCulture, IAStorUtil.L10N.IAStorUtil.UT_9_5_86, percentComplete.ToString("N0", System.Globalization.CultureInfo.CurrentCulture)); // Parity Initializing {0}%
+                    return string.Format(currentCulture, IAStorUtil.L10N.IAStorUtil.UT_9_5_86, percentComplete.ToString("N0", currentCulture)); // Parity Initializing {0}%
                 case VolumeStateDomain.Recovery_MigrationDriverFinal:
                 case VolumeStateDomain.Recovery_BgDriverFinal:
-                    return string.Format(System.Globalization.CultureInfo.CurrentCulture, IAStorUtil.L10N.IAStorUtil.UT_9_5_87, percentComplete.ToString("N0", System.Globalization.CultureInfo.CurrentCulture)); // Parity Complete {0}%
+                    return string.Format(currentCulture, IAStorUtil.L10N.IAStorUtil.UT_9_5_87, percentComplete.ToString("N0", currentCulture)); // Parity Complete {0}%
                 default:
                     return string.Format(currentCulture, IAStorUtil.L10N.IAStorUtil.UT_1_0_58); // N/A
             }
@@ -386,7 +386,7 @@ namespace IAStorUtil.TableConverters
             // A volume with no parent array in the model also shows N/A.
             if (parentArray != null)
             {
-                return string.Format(currentCulture, parentArray.Array);
+                return parentArray.Array;
             }
             else
             {
@@ -503,9 +503,13 @@ namespace IAStorUtil.TableConverters
             }
 
             List<DiskData> volDisks = sysData.GetDisksForVolume(vt);
-            foreach (var disk in volDisks)
+            // A null list from the model leaves the list empty.
+            if (volDisks != null)
             {
-                volumeDisks.Add(disk);
+                foreach (var disk in volDisks)
+                {
+                    volumeDisks.Add(disk);
+                }
             }
 
             return volumeDisks;
