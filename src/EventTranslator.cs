@@ -93,38 +93,26 @@ namespace IAStorUtil
 
                     foreach (DiskEventArgs de in diskEvents)
                     {
-                        if (mDiskHandler != null)
-                        {
-                            // ignore event source  and event args can not be null
-                            mDiskHandler(null, de);
-                        }
+                        // ignore event source  and event args can not be null
+                        mDiskHandler?.Invoke(null, de);
                     }
                     foreach (VolumeEventArgs ve in volEvents)
                     {
-                        if (mVolumeHandler != null)
-                        {
-                            // ignore event source  and event args can not be null
-                            mVolumeHandler(null, ve);
-                        }
+                        // ignore event source  and event args can not be null
+                        mVolumeHandler?.Invoke(null, ve);
                     }
                     foreach (NvcEventArgs ne in nvcEvents)
                     {
-                        if (mNvcHandler != null)
-                        {
-                            // ignore event source and event args can not be null
-                            mNvcHandler(null, ne);
-                        }
+                        // ignore event source and event args can not be null
+                        mNvcHandler?.Invoke(null, ne);
                     }
                     // The comprehensive event fires only when disks or volumes changed; NVC-only
                     // changes raise their own events but no comprehensive one, even though NVC
                     // severities are still counted inside it.
                     if ((volEvents.Count + diskEvents.Count) > 0)
                     {
-                        if (mComprehensiveHandler != null)
-                        {
-                            // ignore event source and event args can not be null
-                            mComprehensiveHandler(null, createComprehensiveEvent(e.Data, diskEvents, volEvents, nvcEvents));
-                        }
+                        // ignore event source and event args can not be null
+                        mComprehensiveHandler?.Invoke(null, createComprehensiveEvent(e.Data, diskEvents, volEvents, nvcEvents));
                     }
                 }
                 // The snapshot is replaced whether or not anything changed or any handler was

@@ -46,14 +46,15 @@ namespace IAStorUtil.Remoting
         void IEventSink.StorageDataChanged(SystemData data)
         {
             // With no subscribers, the notice is dropped and nothing is raised.
-            if (StorageDataChanged != null)
+            EventHandler<StorageEventArgs> handler = StorageDataChanged;
+            if (handler != null)
             {
                 // A subscriber exception is caught and written only to debug output, so it does
                 // not propagate back to the caller. A handler that throws stops the handlers after
                 // it in the invocation list from running.
                 try
                 {
-                    StorageDataChanged(this, new StorageEventArgs(data));
+                    handler(this, new StorageEventArgs(data));
                 }
                 catch (Exception e)
                 {
@@ -66,12 +67,9 @@ namespace IAStorUtil.Remoting
 
         void IEventSink.UserSettingsChanged(string user)
         {
-            if (UserSettingsChanged != null)
-            {
-                // There is no try block here, so an exception from a subscriber propagates back to
-                // the caller of UserSettingsChanged.
-                UserSettingsChanged(this, new UserSettingsEventArgs(user));
-            }
+            // There is no try block here, so an exception from a subscriber propagates back to
+            // the caller of UserSettingsChanged.
+            UserSettingsChanged?.Invoke(this, new UserSettingsEventArgs(user));
         }
 
         #endregion
