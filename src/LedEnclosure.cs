@@ -118,6 +118,7 @@ namespace IAStorUtil
             }
 
             Object objDefault = key.GetValue("LedLocateTimeout");
+            key.Close();
             if (objDefault == null)
             {
                 return false;
@@ -151,6 +152,7 @@ namespace IAStorUtil
             }
 
             Object objDefault = key.GetValue("EnclosurePluginPath");
+            key.Close();
             if (objDefault == null)
             {
                 return "";
