@@ -157,27 +157,27 @@ namespace IAStorUtil.Preferences
             }
             catch (FileNotFoundException fne)
             {
-                DebugLog.LogEvent($"{"SystemPreferenceBuilder.cs. getFilePath:" + fne.Message}");
+                DebugLog.LogEvent("SystemPreferenceBuilder.cs. getFilePath:" + fne.Message);
             }
             catch (ArgumentException aex)
             {
-                DebugLog.LogEvent($"{"SystemPreferenceBuilder.cs. getFilePath:" + aex.Message}");
+                DebugLog.LogEvent("SystemPreferenceBuilder.cs. getFilePath:" + aex.Message);
             }
             catch (UnauthorizedAccessException ex)
             {
-                DebugLog.LogEvent($"{"SystemPreferenceBuilder.cs. getFilePath:" + ex.Message}");
+                DebugLog.LogEvent("SystemPreferenceBuilder.cs. getFilePath:" + ex.Message);
             }
             catch (PathTooLongException tex)
             {
-                DebugLog.LogEvent($"{"SystemPreferenceBuilder.cs. getFilePath:" + tex.Message}");
+                DebugLog.LogEvent("SystemPreferenceBuilder.cs. getFilePath:" + tex.Message);
             }
             catch (DirectoryNotFoundException dnf)
             {
-                DebugLog.LogEvent($"{"SystemPreferenceBuilder.cs. getFilePath:" + dnf.Message}");
+                DebugLog.LogEvent("SystemPreferenceBuilder.cs. getFilePath:" + dnf.Message);
             }
             catch (NotSupportedException nex)
             {
-                DebugLog.LogEvent($"{"SystemPreferenceBuilder.cs. getFilePath:" + nex.Message}");
+                DebugLog.LogEvent("SystemPreferenceBuilder.cs. getFilePath:" + nex.Message);
             }
 
             return FilePath;
@@ -219,27 +219,27 @@ namespace IAStorUtil.Preferences
             }
             catch (PlatformNotSupportedException pex)
             {
-                DebugLog.LogEvent($"{"SystemPreferenceBuilder.cs. GetPathToSystemSettingFile:" + pex.Message}");
+                DebugLog.LogEvent("SystemPreferenceBuilder.cs. GetPathToSystemSettingFile:" + pex.Message);
             }
             catch (UnauthorizedAccessException ex)
             {
-                DebugLog.LogEvent($"{"SystemPreferenceBuilder.cs. GetPathToSystemSettingFile:" + ex.Message}");
+                DebugLog.LogEvent("SystemPreferenceBuilder.cs. GetPathToSystemSettingFile:" + ex.Message);
             }
             catch (PathTooLongException tex)
             {
-                DebugLog.LogEvent($"{"SystemPreferenceBuilder.cs. GetPathToSystemSettingFile:" + tex.Message}");
+                DebugLog.LogEvent("SystemPreferenceBuilder.cs. GetPathToSystemSettingFile:" + tex.Message);
             }
             catch (DirectoryNotFoundException dex)
             {
-                DebugLog.LogEvent($"{"SystemPreferenceBuilder.cs. GetPathToSystemSettingFile:" + dex.Message}");
+                DebugLog.LogEvent("SystemPreferenceBuilder.cs. GetPathToSystemSettingFile:" + dex.Message);
             }
             catch (NotSupportedException nex)
             {
-                DebugLog.LogEvent($"{"SystemPreferenceBuilder.cs. GetPathToSystemSettingFile:" + nex.Message}");
+                DebugLog.LogEvent("SystemPreferenceBuilder.cs. GetPathToSystemSettingFile:" + nex.Message);
             }
             catch (System.Security.SecurityException sex)
             {
-                DebugLog.LogEvent($"{"SystemPreferenceBuilder.cs. GetPathToSystemSettingFile:" + sex.Message}");
+                DebugLog.LogEvent("SystemPreferenceBuilder.cs. GetPathToSystemSettingFile:" + sex.Message);
             }
             return path;
         }
@@ -260,7 +260,7 @@ namespace IAStorUtil.Preferences
                 }
                 catch (System.Security.SecurityException ex)
                 {
-                    DebugLog.LogEvent($"{"SystemPreferenceBuilder.cs. PathToUserFile:" + ex.Message}");
+                    DebugLog.LogEvent("SystemPreferenceBuilder.cs. PathToUserFile:" + ex.Message);
                 }
                 return path;
             }
@@ -290,23 +290,23 @@ namespace IAStorUtil.Preferences
             }
             catch (PlatformNotSupportedException pex)
             {
-                DebugLog.LogEvent($"{"SystemPreferenceBuilder.cs. GetPathToUserSettingFile:" + pex.Message}");
+                DebugLog.LogEvent("SystemPreferenceBuilder.cs. GetPathToUserSettingFile:" + pex.Message);
             }
             catch (UnauthorizedAccessException ex)
             {
-                DebugLog.LogEvent($"{"SystemPreferenceBuilder.cs. GetPathToUserSettingFile:" + ex.Message}");
+                DebugLog.LogEvent("SystemPreferenceBuilder.cs. GetPathToUserSettingFile:" + ex.Message);
             }
             catch (PathTooLongException tex)
             {
-                DebugLog.LogEvent($"{"SystemPreferenceBuilder.cs. GetPathToUserSettingFile:" + tex.Message}");
+                DebugLog.LogEvent("SystemPreferenceBuilder.cs. GetPathToUserSettingFile:" + tex.Message);
             }
             catch (DirectoryNotFoundException dex)
             {
-                DebugLog.LogEvent($"{"SystemPreferenceBuilder.cs. GetPathToUserSettingFile:" + dex.Message}");
+                DebugLog.LogEvent("SystemPreferenceBuilder.cs. GetPathToUserSettingFile:" + dex.Message);
             }
             catch (NotSupportedException nex)
             {
-                DebugLog.LogEvent($"{"SystemPreferenceBuilder.cs. GetPathToUserSettingFile:" + nex.Message}");
+                DebugLog.LogEvent("SystemPreferenceBuilder.cs. GetPathToUserSettingFile:" + nex.Message);
             }
 
             return path;

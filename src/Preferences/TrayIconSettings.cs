@@ -114,31 +114,31 @@ namespace IAStorUtil.Preferences
             }
             catch (FileNotFoundException fex)
             {
-                DebugLog.LogEvent($"{"TryIconSettings.cs. getFilePath:" + fex.Message}");
+                DebugLog.LogEvent("TryIconSettings.cs. getFilePath:" + fex.Message);
             }
             catch (ArgumentException aex)
             {
-                DebugLog.LogEvent($"{"TryIconSettings.cs. getFilePath:" + aex.Message}");
+                DebugLog.LogEvent("TryIconSettings.cs. getFilePath:" + aex.Message);
             }
             catch (PlatformNotSupportedException pex)
             {
-                DebugLog.LogEvent($"{"TryIconSettings.cs. getFilePath:" + pex.Message}");
+                DebugLog.LogEvent("TryIconSettings.cs. getFilePath:" + pex.Message);
             }
             catch (UnauthorizedAccessException uaex)
             {
-                DebugLog.LogEvent($"{"TryIconSettings.cs. getFilePath:" + uaex.Message}");
+                DebugLog.LogEvent("TryIconSettings.cs. getFilePath:" + uaex.Message);
             }
             catch (PathTooLongException tex)
             {
-                DebugLog.LogEvent($"{"TryIconSettings.cs. getFilePath:" + tex.Message}");
+                DebugLog.LogEvent("TryIconSettings.cs. getFilePath:" + tex.Message);
             }
             catch (DirectoryNotFoundException dex)
             {
-                DebugLog.LogEvent($"{"TryIconSettings.cs. getFilePath:" + dex.Message}");
+                DebugLog.LogEvent("TryIconSettings.cs. getFilePath:" + dex.Message);
             }
             catch (NotSupportedException nex)
             {
-                DebugLog.LogEvent($"{"TryIconSettings.cs. getFilePath:" + nex.Message}");
+                DebugLog.LogEvent("TryIconSettings.cs. getFilePath:" + nex.Message);
             }
             // If the folder lookup failed, FilePath is empty and this resolves to a bare
             // NaiSettings.xml in the working directory.

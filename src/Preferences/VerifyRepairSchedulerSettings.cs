@@ -161,27 +161,27 @@ namespace IAStorUtil.Preferences
             }
             catch (FileNotFoundException fnfex)
             {
-                DebugLog.LogEvent($"{"VerifyRepairSchedulerSettings.cs. GetFilePath:" + fnfex.Message}");
+                DebugLog.LogEvent("VerifyRepairSchedulerSettings.cs. GetFilePath:" + fnfex.Message);
             }
             catch (ArgumentException ae)
             {
-                DebugLog.LogEvent($"{"VerifyRepairSchedulerSettings.cs. GetFilePath:" + ae.Message}");
+                DebugLog.LogEvent("VerifyRepairSchedulerSettings.cs. GetFilePath:" + ae.Message);
             }
             catch (UnauthorizedAccessException ex)
             {
-                DebugLog.LogEvent($"{"VerifyRepairSchedulerSettings.cs. GetFilePath:" + ex.Message}");
+                DebugLog.LogEvent("VerifyRepairSchedulerSettings.cs. GetFilePath:" + ex.Message);
             }
             catch (PathTooLongException tex)
             {
-                DebugLog.LogEvent($"{"VerifyRepairSchedulerSettings.cs. GetFilePath:" + tex.Message}");
+                DebugLog.LogEvent("VerifyRepairSchedulerSettings.cs. GetFilePath:" + tex.Message);
             }
             catch (DirectoryNotFoundException dnf)
             {
-                DebugLog.LogEvent($"{"VerifyRepairSchedulerSettings.cs. GetFilePath:" + dnf.Message}");
+                DebugLog.LogEvent("VerifyRepairSchedulerSettings.cs. GetFilePath:" + dnf.Message);
             }
             catch (NotSupportedException nex)
             {
-                DebugLog.LogEvent($"{"VerifyRepairSchedulerSettings.cs. GetFilePath:" + nex.Message}");
+                DebugLog.LogEvent("VerifyRepairSchedulerSettings.cs. GetFilePath:" + nex.Message);
             }
 
             return FilePath;
