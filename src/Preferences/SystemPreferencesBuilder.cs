@@ -144,13 +144,13 @@ namespace IAStorUtil.Preferences
                             // Example: with CommonProgramFiles "C:\Program Files\Common Files",
                             // company "A" and product "B", the folder is "C:\Program Files\Common
                             // Files\A\B".
-                            string FilePath2 = Path.Combine(Path.Combine(CommonProgramFiles, v.CompanyName), v.ProductName);
-                            var folder = new DirectoryInfo(FilePath2);
+                            string folderPath = Path.Combine(Path.Combine(CommonProgramFiles, v.CompanyName), v.ProductName);
+                            var folder = new DirectoryInfo(folderPath);
                             if ((folder != null) && !folder.Exists)
-                                folder = Directory.CreateDirectory(FilePath2);
+                                folder = Directory.CreateDirectory(folderPath);
 
                             if (folder != null)
-                                FilePath = Path.Combine(FilePath2, "SystemPreferences.xml");
+                                FilePath = Path.Combine(folderPath, "SystemPreferences.xml");
                         }
                     }
                 }
@@ -206,7 +206,6 @@ namespace IAStorUtil.Preferences
                 if (assembly != null)
                 {
                     FileVersionInfo v = FileVersionInfo.GetVersionInfo(assembly.Location);
-                    var assemLocation = assembly.Location;
                     string CommonProgramFiles = Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles);
                     if (!string.IsNullOrEmpty(CommonProgramFiles))
                     {
@@ -279,11 +278,10 @@ namespace IAStorUtil.Preferences
                 if (assembly != null)
                 {
                     FileVersionInfo v = FileVersionInfo.GetVersionInfo(assembly.Location);
-                    var assemLocation = assembly.Location;
-                    string CommonProgramFiles = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-                    if (!string.IsNullOrEmpty(CommonProgramFiles))
+                    string ApplicationData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+                    if (!string.IsNullOrEmpty(ApplicationData))
                     {
-                        path = Path.Combine(Path.Combine(CommonProgramFiles, v.CompanyName), v.ProductName);
+                        path = Path.Combine(Path.Combine(ApplicationData, v.CompanyName), v.ProductName);
                         Directory.CreateDirectory(path);
                     }
                 }

@@ -148,13 +148,13 @@ namespace IAStorUtil.Preferences
                         string CommonProgramFiles = Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles);
                         if (!string.IsNullOrEmpty(CommonProgramFiles))
                         {
-                            string FilePath2 = Path.Combine(Path.Combine(CommonProgramFiles, v.CompanyName), v.ProductName);
-                            DirectoryInfo folder = new DirectoryInfo(FilePath2);
+                            string folderPath = Path.Combine(Path.Combine(CommonProgramFiles, v.CompanyName), v.ProductName);
+                            DirectoryInfo folder = new DirectoryInfo(folderPath);
                             if ((folder != null) && !folder.Exists)
-                                folder = Directory.CreateDirectory(FilePath2);
+                                folder = Directory.CreateDirectory(folderPath);
 
                             if (folder != null)
-                                FilePath = FilePath2;
+                                FilePath = folderPath;
                         }
                     }
                 }
