@@ -173,18 +173,18 @@ namespace IAStorUtil
             // nothing.
             foreach (NVCacheTable val in data.Nvcs)
             {
-                NVCacheTable oldVolume = mData.GetNvcById(val.Id);
+                NVCacheTable oldNvc = mData.GetNvcById(val.Id);
 
                 //Get the Nvc which existed before
-                if (oldVolume != null)
+                if (oldNvc != null)
                 {
                     // the Nvc's health has changed, raise appropriate alert if needed
-                    if (oldVolume.CacheHealth != val.CacheHealth)
+                    if (oldNvc.CacheHealth != val.CacheHealth)
                     {
                         events.AddRange(addNvcHealthChange(val, data));
                     }
                     // the Nvc's Mode has changed, raise appropriate alert if needed
-                    if (oldVolume.NvcacheMode != val.NvcacheMode)
+                    if (oldNvc.NvcacheMode != val.NvcacheMode)
                     {
                         events.AddRange(addNvcCacheModeChangeEvent(val, data));
                     }

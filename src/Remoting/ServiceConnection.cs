@@ -16,7 +16,6 @@ namespace IAStorUtil.Remoting
     {
         private static IServer mStorRemote;
         private static object mStorRemoteLock = new object();
-        private static object mRemoteObj;
         /// <summary>
         /// The timer starts pinging 60 seconds after first use of the class and then every 60
         /// seconds, on a thread-pool thread.
@@ -56,9 +55,8 @@ namespace IAStorUtil.Remoting
 
         public static void StopPolling()
         {
-            // -1 is Timeout.Infinite; this stops the timer without disposing it, so
-            // SetPollingPeriod can start it again.
-            mTimer.Change(-1, -1);
+            // This stops the timer without disposing it, so SetPollingPeriod can start it again.
+            mTimer.Change(Timeout.Infinite, Timeout.Infinite);
         }
 
         public static EventSink EventSink
@@ -103,8 +101,7 @@ namespace IAStorUtil.Remoting
                 {
                     // GetObject only builds a proxy; Register below is the first real call and
                     // fails if the server is absent.
-                    mRemoteObj = System.Activator.GetObject(typeof(IAStorUtil.Remoting.IServer), "ipc://ServerChannel/Server.rem");
-                    ServiceConnection.mStorRemote = (IAStorUtil.Remoting.IServer)mRemoteObj;
+                    ServiceConnection.mStorRemote = (IAStorUtil.Remoting.IServer)System.Activator.GetObject(typeof(IAStorUtil.Remoting.IServer), "ipc://ServerChannel/Server.rem");
                     // The sink is published so the server can call back; Register hands it the
                     // reference for event delivery.
                     mEventSinkObjRef = RemotingServices.Marshal(mEventSink, "EventSink.rem", typeof(IEventSink));
