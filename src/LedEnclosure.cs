@@ -204,8 +204,7 @@ namespace IAStorUtil
                 try
                 {
                     AssemblyName an = AssemblyName.GetAssemblyName(file);
-                    Assembly assembly = null;
-                    assembly = System.Reflection.Assembly.Load(an);
+                    Assembly assembly = Assembly.Load(an);
                     if (assembly != null)
                     {
                         Type[] types = assembly.GetTypes();

@@ -32,7 +32,7 @@ namespace IAStorUtil.Preferences
                 int winPtr = 0;
                 if (WindowsHelpers.WindowExists(winName, ref winPtr))
 				{
-					WindowsHelpers.PlacementStruct wp = new WindowsHelpers.PlacementStruct();
+					WindowsHelpers.PlacementStruct wp;
                     if (WindowsHelpers.GetWindowPlacement(winPtr, out wp))
                         Write(wp, preferenceFile);
                 }
@@ -49,8 +49,7 @@ namespace IAStorUtil.Preferences
                 int winPtr = 0;
                 if (WindowsHelpers.WindowExists(winName, ref winPtr))
                 {
-                    WindowsHelpers.PlacementStruct wp = new WindowsHelpers.PlacementStruct();
-                    wp = WindowsHelpers.CreatePlacementStruct(getFilePath(preferenceFile));
+                    WindowsHelpers.PlacementStruct wp = WindowsHelpers.CreatePlacementStruct(getFilePath(preferenceFile));
                     // An empty or zero-sized placement, as from a missing file, is not applied,
                     // which prevents restoring a window with no visible size.
                     if (wp.StructLength > 0)
