@@ -13,8 +13,8 @@ using Xunit;
 namespace IAStorUtil.Tests
 {
     /// <summary>
-    /// Jobs 1 to 4 against the stand-in storage service, started for each test from a data file
-    /// of the test's own and stopped after it.
+    /// Connection, preferences, actions and user settings against the stand-in storage service,
+    /// started for each test from a data file of the test's own and stopped after it.
     /// </summary>
     public class ServiceConnectionTests : IDisposable
     {
